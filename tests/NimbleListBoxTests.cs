@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using Bunit;
 using Nimble.Blazor.Components;
 using Smart.Blazor;
@@ -70,17 +71,17 @@ namespace Nimble.Blazor.Tests
         }
 
         [Fact]
-        public void SelectItemsAllAndNoneMarkTheListAndReportOnlyRealChanges()
+        public async Task SelectItemsAllAndNoneMarkTheListAndReportOnlyRealChanges()
         {
             var cut = RenderListBox();
 
-            cut.InvokeAsync(() => cut.Instance.SelectItems(1, 2));
+            await cut.InvokeAsync(() => cut.Instance.SelectItems(1, 2));
             Assert.Equal("Banana,Cherry", Text(cut, ".selected"));
-            cut.InvokeAsync(() => cut.Instance.SelectItems(1, 2));
-            cut.InvokeAsync(() => cut.Instance.SelectAll());
+            await cut.InvokeAsync(() => cut.Instance.SelectItems(1, 2));
+            await cut.InvokeAsync(() => cut.Instance.SelectAll());
             Assert.Equal("3 Selected", Text(cut, "#" + NimbleListBox.SelectedItemsCountId));
-            cut.InvokeAsync(() => cut.Instance.SelectNone());
-            cut.InvokeAsync(() => cut.Instance.SelectNone());
+            await cut.InvokeAsync(() => cut.Instance.SelectNone());
+            await cut.InvokeAsync(() => cut.Instance.SelectNone());
 
             Assert.Equal(new[] { "1,2:Banana,Cherry", "0,1,2:Apple,Banana,Cherry", ":" }, _events);
             Assert.Equal(string.Empty, Text(cut, ".selected"));
@@ -88,11 +89,11 @@ namespace Nimble.Blazor.Tests
         }
 
         [Fact]
-        public void SelectItemsIsIgnoredInNoneModeAndRejectedInOneMode()
+        public async Task SelectItemsIsIgnoredInNoneModeAndRejectedInOneMode()
         {
             var none = RenderListBox(ListSelectionMode.None);
 
-            none.InvokeAsync(() => none.Instance.SelectItems(0));
+            await none.InvokeAsync(() => none.Instance.SelectItems(0));
 
             Assert.Empty(_events);
             Assert.Equal(string.Empty, Text(none, ".selected"));
