@@ -65,6 +65,13 @@ namespace Nimble.Blazor.Tests
             Assert.Equal(new[] { "2:Cherry", "2,0:Cherry,Apple", "0:Apple" }, _events);
             Assert.Equal("1 Selected", Text(cut, "#" + NimbleListBox.SelectedItemsCountId));
 
+            cut.FindAll(".smart-list-item")[2].Click();
+            cut.Render(parameters => parameters.Add(p => p.Items, new[] { "Apple", "Banana" }));
+            cut.FindAll(".smart-list-item")[1].Click();
+
+            Assert.Equal("0,1:Apple,Banana", _events.Last());
+            Assert.Equal("2 Selected", Text(cut, "#" + NimbleListBox.SelectedItemsCountId));
+
             cut.Render(parameters => parameters.Add(p => p.CurrentlySelectedLabelFormat, string.Empty));
 
             Assert.Equal(string.Empty, Text(cut, "#" + NimbleListBox.SelectedItemsCountId));

@@ -42,8 +42,7 @@ namespace Nimble.Blazor.Components
         /// </summary>
         private Smart.Blazor.ListBox _listBox;
         /// <summary>
-        /// Backing list handed out through SelectedIndexes and in event args, so later edits show
-        /// through earlier references.
+        /// Backing list handed out through SelectedIndexes; event args get a copy of it.
         /// </summary>
         private readonly List<int> _selectedIndexes = new List<int>();
 
@@ -138,10 +137,9 @@ namespace Nimble.Blazor.Components
 
             if (SelectionMode == ListSelectionMode.ZeroOrMany)
             {
-                // Rebuilds the selection from scratch; duplicates in indexes are kept as given and
-                // counted twice.
+                // Rebuilds the selection from scratch; an index given twice is kept once.
                 _selectedIndexes.Clear();
-                _selectedIndexes.AddRange(indexes);
+                _selectedIndexes.AddRange(indexes.Distinct());
                 // Clearing first makes the inner list box drop earlier selections before the new
                 // set is applied.
                 _listBox.ClearSelection();
@@ -210,8 +208,9 @@ namespace Nimble.Blazor.Components
 
         private void OnSelectionChanged()
         {
-            // Maps indexes to values in selection order, not list order; an index outside Items
-            // throws here.
+            // Drops indexes left past the end of a shorter Items, then maps indexes to values in
+            // selection order, not list order.
+            _selectedIndexes.RemoveAll(i => i >= Items.Count);
             var values = _selectedIndexes
                 .Select(i => Items[i])
                 .ToArray();
@@ -224,7 +223,7 @@ namespace Nimble.Blazor.Components
                 // Count follows the index list, updated only together with the values so both stay
                 // in step.
                 SelectedCount = _selectedIndexes.Count;
-                var args = new SelectedItemsChangedEventArgs(SelectedIndexes, SelectedValues);
+                var args = new SelectedItemsChangedEventArgs(_selectedIndexes.ToArray(), SelectedValues);
                 SelectedItemsChanged?.Invoke(this, args);
                 // The component re-renders only on a real change so the count labels stay current.
                 StateHasChanged();
