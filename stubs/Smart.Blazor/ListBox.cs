@@ -1,6 +1,7 @@
 // A stand-in for the Smart.Blazor package, which no registry here serves.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 namespace Smart.Blazor
@@ -54,7 +55,7 @@ namespace Smart.Blazor
             set
             {
                 _selectedIndexes.Clear();
-                _selectedIndexes.AddRange(value);
+                _selectedIndexes.AddRange(value.Distinct());
                 StateHasChanged();
             }
         }
